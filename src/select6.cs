@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Shop card for character slot 5, the same as slot 0.
+/// </summary>
+public class select6 : MonoBehaviour {
+
+	public GameObject button_buy;
+	public UILabel label_price;
+	public GameObject button_select;
+	public GameObject button_selected;
+	public UILabel label_coin;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	/// <summary>
+	/// Buttons are reset, then shown from ownership and selection.
+	/// </summary>
+	void OnEnable()
+	{
+			button_select.SetActiveRecursively(false);
+		button_selected.SetActiveRecursively(false);
+		if( CharacterManager.characterowned[5] == CharacterType.girl2 )
+		{
+			button_select.SetActiveRecursively(true);
+		}
+		
+		if(CharacterManager.selectedcharacter == CharacterType.girl2)
+		{
+			button_selected.SetActiveRecursively(true);
+		}
+	}
+	// Update is called once per frame
+	void Update () {
+			
+			// Goes back to "select" once another card takes the selection.
+			if(button_selected.active && CharacterManager.selectedcharacter != CharacterType.girl2)
+			{
+				button_selected.SetActiveRecursively(false);
+				button_select.SetActiveRecursively(true);
+			}
+	}
+	
+	void OnBuyClick()
+	{
+		// The price comes from the label text, which must parse as an integer.
+		if(GameManager.allcoin>=int.Parse(label_price.text))
+		{
+			button_select.SetActiveRecursively(true);
+			GameManager.allcoin -= int.Parse(label_price.text);
+			label_coin.text = GameManager.allcoin.ToString();
+			CharacterManager.characterowned [5] = CharacterType.girl2;
+		}
+	}
+	
+	void OnSelectClick()
+	{
+		button_selected.SetActiveRecursively(true);
+		Debug.Log("girl2");
+		CharacterManager.selectedcharacter = CharacterType.girl2;
+	}
+}
