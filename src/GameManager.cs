@@ -1,6 +1,10 @@
 using UnityEngine;
 using System.Collections;
 
+public enum AnimState{
+	idle,run,jump,cut,die,
+};
+
 /// <summary>
 /// Central run state shared through statics; every timed power-up follows one pattern: a flag, a
 /// start time, a timeout check, and a one-shot counter (l, m, n, o, p, r, s) that runs the cleanup
@@ -95,6 +99,14 @@ public class GameManager : MonoBehaviour
 		attractcointimes = PlayerPrefs.GetInt("attractcointimes", 0);
 		revivetimes = PlayerPrefs.GetInt("revivetimes", 0);
 		headstarttimes = PlayerPrefs.GetInt("headstarttimes", 0);
+		
+		ShopPanel.attractcoinrate = PlayerPrefs.GetInt("attractcoinrate", 0);
+		ShopPanel.doublecoinrate = PlayerPrefs.GetInt("doublecoinrate", 0);
+		ShopPanel.invisibleandspeedrate = PlayerPrefs.GetInt("invisiblerate", 0);
+		
+		maxscore = PlayerPrefs.GetInt("maxscore", 0);
+		maxcoin = PlayerPrefs.GetInt("maxcoin", 0);
+		maxdistance = PlayerPrefs.GetInt("maxdistance", 0);
 		
         // Kept so the magnet effect can switch back from the cyan double-coin tint to its own
         // colour.
@@ -469,7 +481,7 @@ public class GameManager : MonoBehaviour
 		juanzhou = 0;
 		coin = 0;
 
-		if(CharacterManager.selectedcharacter == CharacterType.hero)
+		if(CharacterManager.selectedcharacter == CharacterType.none)
 		{
 			life = 1;
 		}

@@ -43,8 +43,7 @@ public class GameOverPanel : MonoBehaviour {
 		label_second.text=secondstr;
 		
 		yourscore.text=GameManager.score.ToString();
-        // Takes the larger of the saved and in-memory best, so a stored record still shows after a
-        // restart that hasn't synced yet.
+        // Takes the larger of the saved and in-memory best; this launch's best is saved only on exit.
         highscore.text=Mathf.Max(PlayerPrefs.GetInt("maxscore"),GameManager.maxscore).ToString();
 		distance.text=GameManager.distance.ToString();
 		coin.text=GameManager.coin.ToString();

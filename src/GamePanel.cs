@@ -146,6 +146,14 @@ public class GamePanel : MonoBehaviour {
 		iTween.MoveTo(pausepanel,iTween.Hash("islocal",true,"x",0,"time",.5f));
 	}
 	
+	void OnResumeClick(){
+		GameManager.ispaused=false;
+		UserController._this.anim["Jump"].time=time;
+		// The paused span is left out of the run's time.
+		GameManager.gamestarttime+=Time.time-GameManager.pausedtime;
+		pausepanel.SetActiveRecursively(false);
+	}
+	
 	void OnReviveClick(){
 		
 		if(GameManager.revivenum>=1){

@@ -1,6 +1,10 @@
 using System.Collections;
 using UnityEngine;
 
+public enum Maptype {
+  zhulin = 0, muqiao, hangdao, shuimian,
+}
+
 /// <summary>
 /// Keeps a pool of track sections for the four zones, lays them end to end, and hands the
 /// last-placed section to the per-section triggers through maptofollow.

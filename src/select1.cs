@@ -24,12 +24,12 @@ public class select1 : MonoBehaviour {
 		label_coin.text = GameManager.allcoin.ToString();
 		button_select.SetActiveRecursively(false);
 		button_selected.SetActiveRecursively(false);
-		if( CharacterManager.characterowned [0] == CharacterType.boy11)
+		if( CharacterManager.characterowned [0] == CharacterType.none)
 		{
 			button_select.SetActiveRecursively(true);
 		}
 		
-		if(CharacterManager.selectedcharacter == CharacterType.boy11)
+		if(CharacterManager.selectedcharacter == CharacterType.none)
 		{
 			button_selected.SetActiveRecursively(true);
 		}
@@ -39,7 +39,7 @@ public class select1 : MonoBehaviour {
 			
 			// Only one card may show "selected": when another card changes the selection, this one
 			// goes back to "select".
-			if(button_selected.active && CharacterManager.selectedcharacter != CharacterType.boy11)
+			if(button_selected.active && CharacterManager.selectedcharacter != CharacterType.none)
 			{
 				button_selected.SetActiveRecursively(false);
 				button_select.SetActiveRecursively(true);
@@ -55,13 +55,13 @@ public class select1 : MonoBehaviour {
 			button_select.SetActiveRecursively(true);
 			GameManager.allcoin -= int.Parse(label_price.text);
 			label_coin.text = GameManager.allcoin.ToString();
-			CharacterManager.characterowned [0] = CharacterType.boy11;
+			CharacterManager.characterowned [0] = CharacterType.none;
 		}
 	}
 	
 	void OnSelectClick()
 	{
 		button_selected.SetActiveRecursively(true);
-		CharacterManager.selectedcharacter = CharacterType.boy11;
+		CharacterManager.selectedcharacter = CharacterType.none;
 	}
 }

@@ -64,7 +64,7 @@ public class shuimiantrigger : MonoBehaviour {
   }
 
   void ShowLapstatsPanel() {
-    LapstatsPanel._this.Show();
+    GamePanel._this.ShowJzStats();
   }
 
   void destroyobj() {

@@ -282,6 +282,7 @@ public class zhulintrigger : MonoBehaviour
 			// The swords start hidden; zhujianfall makes them appear later.
 			t.renderer.enabled=false;
 		}
+		StartCoroutine("zhujianfall");
 	}
 	
 	
