@@ -26,4 +26,20 @@ public static class Play
 	}
 
 	public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.active && g.name == name); }
+
+	// Runs the game on, a frame at a time, until done holds.
+	public static void Until(Host host, Func<bool> done, float seconds = 300)
+	{
+		for (int i = 0; i < seconds * 30 && !done(); i++) host.Do("wait 0.034");
+		Assert.True(done(), "not reached in " + seconds + " s");
+	}
+
+	// Puts a copy of one of the map's prefabs on the track ahead of the player, as the triggers do.
+	public static GameObject Place(Transform prefab, float ahead)
+	{
+		var t = (Transform)UnityEngine.Object.Instantiate(prefab);
+		var p = UserController._this.transform.position;
+		t.position = new Vector3(p.x, p.y + 20, p.z + ahead);
+		return t.gameObject;
+	}
 }

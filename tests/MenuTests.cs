@@ -1,0 +1,95 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	[Fact]
+	public void SavedCharacterIdlesOnTheMenuWithSelectionAndOwnership()
+	{
+		Play.Start(("selectedcharacterindex", 4), ("characterowned1", 1), ("characterowned4", 4));
+		var shown = Game_UI._this.UIPlayers.Where(u => u.active).ToArray();
+		Assert.Equal(new[] { Game_UI._this.UIPlayers[4] }, shown);
+		Assert.True(shown[0].animation.IsPlaying("UIIdle"));
+		Assert.Equal(CharacterType.girl1, CharacterManager.selectedcharacter);
+		Assert.Equal(new[] { CharacterType.none, CharacterType.boy12, CharacterType.none, CharacterType.none, CharacterType.girl1, CharacterType.none },
+			CharacterManager.characterowned);
+	}
+
+	[Fact]
+	public void DojoBuysAndSelectsACharacterForTheNextRun()
+	{
+		var host = Play.Start(("allcoin", 1000));
+		host.Do("click Dojo");
+		Assert.False(Game_UI._this.UIPlayers[0].active);
+		Assert.True(Play.Find("selectpanel_clip").active);
+		Assert.Equal("1000", Play.Find("label_coin").GetComponent<UILabel>().text);
+		Assert.True(Play.Find("Select1").active && Play.Find("selected1").active);
+		Assert.Null(Play.Find("Select2"));
+
+		host.Do("click Buy6");
+		Assert.Equal(1000, GameManager.allcoin);
+		Assert.Equal(CharacterType.none, CharacterManager.characterowned[5]);
+		host.Do("click Buy2");
+		Assert.Equal(500, GameManager.allcoin);
+		Assert.Equal(CharacterType.boy12, CharacterManager.characterowned[1]);
+		host.Do("click Select2");
+		host.Do("wait 0.1");
+		Assert.Equal(CharacterType.boy12, CharacterManager.selectedcharacter);
+		Assert.True(Play.Find("selected2").active);
+		Assert.Null(Play.Find("selected1"));
+		Assert.True(Play.Find("Select1").active);
+
+		host.Do("click DojoBack");
+		host.Do("click Play");
+		host.Do("wait 1");
+		Assert.True(CharacterManager._this.playerarr[1].active);
+		Assert.Equal(2, GameManager.life);
+	}
+
+	[Fact]
+	public void ExitSavesEverythingAndTheNextStartRestoresIt()
+	{
+		var host = Play.Start(("passed", 1), ("allcoin", 1800), ("maxscore", 5000), ("maxcoin", 40), ("maxdistance", 4900),
+			("attractcoinrate", 2), ("doublecoinrate", 3), ("invisiblerate", 4), ("headstartnum", 2));
+		host.Do("click Dojo");
+		host.Do("wait 1");
+		host.Do("click Buy3");
+		host.Do("click Select3");
+		host.Do("click DojoBack");
+		string exit = host.Do("click Exit");
+		Assert.Contains("ad", exit);
+		host.Do("click ExitNo");
+		host.Do("wait 0.4");
+		Assert.True(Play.Find("ExitPanel") != null);
+		host.Do("wait 0.2");
+		Assert.Null(Play.Find("ExitPanel"));
+		host.Do("click Exit");
+		Assert.Contains("saved", host.Do("click ExitYes"));
+		Assert.True(host.Quitting);
+
+		string path = Path.Combine(Path.GetTempPath(), "game-test-prefs.txt");
+		Play.Start(File.ReadAllLines(path).Select(l => (l.Split('=')[0], int.Parse(l.Split('=')[1]))).ToArray());
+		Assert.True(Game_UI._this.UIPlayers[2].active);
+		Assert.Equal(CharacterType.boy21, CharacterManager.selectedcharacter);
+		Assert.Equal(CharacterType.boy21, CharacterManager.characterowned[2]);
+		Assert.Equal(800, GameManager.allcoin);
+		Assert.Equal((5000, 40, 4900), (GameManager.maxscore, GameManager.maxcoin, GameManager.maxdistance));
+		Assert.Equal((2, 3, 4), (ShopPanel.attractcoinrate, ShopPanel.doublecoinrate, ShopPanel.invisibleandspeedrate));
+		Assert.Equal(2, GameManager.headstartnum);
+
+		// A weaker run in this launch leaves the saved bests as they were.
+		host = Play.Start(File.ReadAllLines(path).Select(l => (l.Split('=')[0], int.Parse(l.Split('=')[1]))).ToArray());
+		host.Do("click Play");
+		host.Do("touch zhangai");
+		host.Do("wait 6");
+		host.Do("touch zhangai");
+		host.Do("wait 1.1");
+		host.Do("click GiveUp");
+		host.Do("click Home");
+		host.Do("click Exit");
+		host.Do("click ExitYes");
+		Assert.Contains("maxscore=5000", File.ReadAllLines(path));
+	}
+}

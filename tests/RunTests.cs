@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	[Fact]
+	public void PlayRunsWithTheChosenCharacterOnTheHud()
+	{
+		foreach (var (index, lives) in new[] { (0, 1), (1, 2), (4, 3) })
+		{
+			var host = Play.Start(("selectedcharacterindex", index));
+			host.Do("click Play");
+			host.Do("wait 5");
+			var model = CharacterManager._this.playerarr[index];
+			Assert.Equal(new[] { model }, CharacterManager._this.playerarr.Where(p => p.active));
+			Assert.True(model.animation.IsPlaying("Run"));
+			Assert.Equal(index == 4 ? 1.5f : 2f, model.animation["Run"].speed);
+			Assert.Equal(lives, GameManager.life);
+			Assert.Contains("lives " + lives, host.Do("state"));
+		}
+		Assert.InRange(GameManager.distance, 97, 101);
+		Assert.Equal((GameManager.distance + GameManager.coin).ToString(), GamePanel._this.label_score.text);
+		Assert.Equal("1", GamePanel._this.label_lap.text);
+	}
+
+	static int Spawned(string layout) { return Engine.objects.Count(g => g.active && g.name == layout); }
+
+	[Fact]
+	public void TheZonesFollowInALapWithTheirObstacles()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		host.Do("wait 0.1");
+		var forest = map._this.zhulinobj.Select(s => s.GetComponentInChildren<zhulintrigger>().bamboo != null);
+		Assert.Equal(new[] { false, false, true, true }, forest);
+		host.Do("wait 2");
+		Assert.Equal(8800, map._this.zhulinobj[0].position.z);
+
+		var zones = new List<Maptype> { Maptype.zhulin };
+		var obstacles = new Dictionary<Maptype, int>();
+		string[] layouts = { "zhudui", "muqiaozhangai", "hangdaozhangai", "shuimianzhangai" };
+		Play.Until(host, () =>
+		{
+			var zone = map._this.curmaptype;
+			if (zone != zones.Last()) zones.Add(zone);
+			obstacles[zone] = System.Math.Max(obstacles.GetValueOrDefault(zone), Spawned(layouts[(int)zone]));
+			return zones.Count == 5;
+		});
+		Assert.Equal(new[] { Maptype.zhulin, Maptype.muqiao, Maptype.hangdao, Maptype.shuimian, Maptype.zhulin }, zones);
+		Assert.All(obstacles.Values, n => Assert.True(n > 0));
+	}
+
+	[Fact]
+	public void ScrollsAreCutAndTheWaterDoorEndsTheLap()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		Play.Place(map._this.juanzhouarr[0], 300);
+		Assert.Equal("met juanzhou", host.Do("touch juanzhou").Trim());
+		Assert.StartsWith("Cut", UserController._this.anim.playing);
+		Assert.Equal(AnimState.run, GameManager.animstate);
+		Assert.Equal("1", GamePanel._this.label_juanzhou.text);
+		host.Do("wait 0.3");
+		Assert.True(GameObject.FindWithTag("cutmusic").audio.isPlaying);
+
+		Play.Until(host, () => map._this.curmaptype == Maptype.shuimian);
+		Play.Until(host, () => map._this.curmaptype == Maptype.zhulin);
+		int coins = GameManager.coin, scrolls = GameManager.juanzhou;
+		Assert.True(scrolls >= 1);
+		Play.Until(host, () => GameManager.lap == 2, 20);
+		Assert.InRange(GamePanel._this.jzstatswindow.transform.localPosition.y, -200, -1);
+		Assert.Equal(coins + 10 * scrolls, GameManager.coin);
+		Assert.Equal(0, GameManager.juanzhou);
+		Assert.Equal(450, UserController._this.speed);
+		host.Do("wait 0.5");
+		Assert.Equal("2", GamePanel._this.label_lap.text);
+		Assert.Equal(-200, GamePanel._this.newlapwindow.transform.localPosition.y);
+	}
+
+	// Only the door on the water's floor ends a lap; the speed rises by 50 up to 750, not during the boost.
+	[Fact]
+	public void TheDoorRaisesTheSpeedOnlyWithinItsRules()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		host.Do("wait 0.1");
+		foreach (var (section, speed, boost, after) in new[] { (4, 700f, false, 750f), (4, 750f, false, 750f), (4, 400f, true, 400f), (0, 400f, false, 400f) })
+		{
+			int lap = GameManager.lap;
+			var door = Play.Place(map._this.door, 200);
+			door.transform.parent = map._this.shuimianobj[section];
+			UserController._this.speed = speed;
+			GameManager.isinvisibleandspeed = boost;
+			GameManager.invisibleandspeedstarttime = Time.time;
+			host.Do("touch door");
+			Assert.Equal(after, UserController._this.speed);
+			Assert.Equal(section == 4 ? lap + 1 : lap, GameManager.lap);
+		}
+	}
+}
