@@ -355,6 +355,7 @@ public class Host
 		m.zhujianarr = Enumerable.Range(0, 2).Select(i =>
 		{
 			var set = Make("zhujian", null, null, typeof(zhujian), typeof(Animation));
+			set.animation["fall"].length = 1f;
 			for (int k = 0; k < 3; k++) At(Make("jian", set, null, typeof(Renderer)), 0, 0, k * 40).active = false;
 			return Prefab(set).transform;
 		}).ToArray();

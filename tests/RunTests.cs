@@ -100,3 +100,68 @@ public class RunTests
 		}
 	}
 }
+
+public class PropTests
+{
+	[Fact]
+	public void SwordsFallWithTheirSoundAndHammersSwingOutOfStep()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		Transform set = null;
+		Play.Until(host, () => (set = map._this.zhulinobj.Select(s => s.GetComponentInChildren<zhulintrigger>().zhujian).FirstOrDefault(z => z != null)) != null, 10);
+		var music = GameObject.FindWithTag("zhujianmusic").audio;
+		Assert.All(set.Cast<Transform>(), t => Assert.False(t.gameObject.active || t.renderer.enabled));
+		host.Do("wait 5.4");
+		Assert.False(music.isPlaying);
+		host.Do("wait 0.2");
+		Assert.True(music.isPlaying);
+		Assert.All(set.Cast<Transform>(), t => Assert.True(t.gameObject.active));
+		Assert.False(set.animation.IsPlaying("fall"));
+		Play.Until(host, () => set.position.z - UserController._this.transform.position.z < 1.9 * 400, 30);
+		host.Do("wait 0.04");
+		Assert.All(set.Cast<Transform>(), t => Assert.True(t.renderer.enabled));
+		Assert.True(set.animation.IsPlaying("fall"));
+
+		Play.Until(host, () => Engine.objects.Count(g => g.active && g.name == "muchui") >= 2, 60);
+		var times = Engine.objects.Where(g => g.active && g.name == "muchui").Select(g => g.animation["muchui_xuanzhuan"].time).ToArray();
+		Assert.All(times, t => Assert.InRange(t, 0f, 20f));
+		Assert.Equal(times.Length, times.Distinct().Count());
+	}
+
+	[Fact]
+	public void BucketsExplodeWhenMetAndAreRemoved()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		var met = Play.Place(map._this.gunshiarr[0], 300).transform.FindChild("bucket");
+		host.Do("wait 0.1");
+		var fire = met.FindChild("explosion").FindChild("fire").gameObject;
+		Assert.False(fire.active);
+		host.Do("touch hit");
+		Assert.True(fire.active);
+		host.Do("wait 0.3");
+		Assert.True(met == null);
+
+		var hit = Play.Place(map._this.gunshiarr[1], 300).transform.FindChild("bucket");
+		Assert.Contains("(solid)", host.Do("touch bucket"));
+		Assert.True(hit.FindChild("explosion").GetComponent<ParticleEmitter>().emit);
+		host.Do("wait 0.3");
+		Assert.True(hit == null);
+	}
+
+	[Fact]
+	public void TheRippleRunsThroughTheWaterZone()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		var ripple = GameObject.FindWithTag("ripple").GetComponent<ParticleSystem>();
+		Play.Until(host, () => map._this.curmaptype == Maptype.shuimian);
+		Assert.False(ripple.enableEmission);
+		Play.Until(host, () => ripple.enableEmission, 5);
+		host.Do("wait 10");
+		Assert.True(ripple.enableEmission);
+		Play.Until(host, () => GameManager.lap == 2);
+		Play.Until(host, () => !ripple.enableEmission, 5);
+	}
+}
