@@ -82,14 +82,69 @@ public class MenuTests
 		// A weaker run in this launch leaves the saved bests as they were.
 		host = Play.Start(File.ReadAllLines(path).Select(l => (l.Split('=')[0], int.Parse(l.Split('=')[1]))).ToArray());
 		host.Do("click Play");
+		host.Do("wait 0.1");
 		host.Do("touch zhangai");
-		host.Do("wait 6");
+		host.Do("wait 8");
 		host.Do("touch zhangai");
 		host.Do("wait 1.1");
 		host.Do("click GiveUp");
+		Assert.NotNull(Play.Find("GameOverPanel"));
 		host.Do("click Home");
 		host.Do("click Exit");
 		host.Do("click ExitYes");
 		Assert.Contains("maxscore=5000", File.ReadAllLines(path));
+	}
+}
+
+public class UITests
+{
+	[Fact]
+	public void MenuSlidesEndInTheMenuCharactersAnimations()
+	{
+		var host = Play.Start();
+		var uiplayer = Game_UI._this.UIPlayers[0];
+		var bg = GameObject.FindWithTag("bgcollider").collider;
+		Assert.True(bg.enabled);
+		host.Do("wait 1.1");
+		Assert.False(bg.enabled);
+		Assert.True(Play.Find("gamename").GetComponent<TweenPosition>().eventReceiver == uiplayer);
+
+		host.Do("click Stats");
+		host.Do("wait 0.6");
+		Assert.True(uiplayer.animation.IsPlaying("UIJump"));
+		host.Do("wait 1");
+		Assert.True(uiplayer.animation.IsPlaying("UIIdle"));
+		host.Do("click StatsBack");
+		host.Do("tap");
+		Assert.True(uiplayer.animation.IsPlaying("UIJump"));
+	}
+
+	[Fact]
+	public void TheUICameraFollowsItsCorners()
+	{
+		var host = Play.Start();
+		Screen.width = Screen.height = 1000;
+		Camera.main.orthographicSize = 500;
+		var viewport = GameObject.Find("UI Camera").GetComponent<UIViewport>();
+		viewport.topLeft.position = new Vector3(-400, 0, 0);
+		viewport.bottomRight.position = new Vector3(-200, -300, 0);
+		viewport.fullSize = 2;
+		host.Do("wait 0.04");
+		var rect = viewport.camera.rect;
+		Assert.Equal(new[] { 0.1f, 0.2f, 0.2f, 0.3f }, new[] { rect.x, rect.y, rect.width, rect.height }.Select(v => (float)System.Math.Round(v, 4)));
+		Assert.Equal(0.6f, viewport.camera.orthographicSize, 4);
+	}
+
+	[Fact]
+	public void DebugButtonsMoveThePlayerOnAndQuit()
+	{
+		var host = Play.Start();
+		host.Do("click Play");
+		host.Do("wait 1");
+		float z = UserController._this.transform.position.z;
+		host.Do("gui Resume");
+		Assert.Equal(z + 200 + 400 / 30f, UserController._this.transform.position.z, 1);
+		Assert.Contains("saved", host.Do("gui Exit"));
+		Assert.True(host.Quitting);
 	}
 }
