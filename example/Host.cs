@@ -119,7 +119,7 @@ public class Host
 		});
 		var coins = Add<UILabel>("label_coin", sp.selectpanel_bg);
 		Type[] cards = { typeof(select1), typeof(select2), typeof(select3), typeof(select4), typeof(select5), typeof(select6) };
-		int[] prices = { 0, 500, 1000, 2000, 3000, 5000 };
+		int[] prices = { 0, 5, 10, 20, 30, 50 };
 		for (int i = 0; i < 6; i++)
 		{
 			var card = Make("card" + (i + 1), sp.selectpanel_clip, null, cards[i]);
@@ -250,7 +250,8 @@ public class Host
 		var m = Add<map>("map");
 		m.gameObject.tag = "map";
 		m.Player = player.transform;
-		m.zhulinmax = m.muqiaomax = m.hangdaomax = m.shuimianmax = 2;
+		m.zhulinmax = m.muqiaomax = m.hangdaomax = 3;
+		m.shuimianmax = 2;
 		BuildPrefabs(m);
 	}
 
@@ -474,7 +475,7 @@ public class Host
 			+ ", distance " + GameManager.distance + ", position " + player.transform.position);
 		var tips = gamePanel.transform.Cast<Transform>().Select(t => t.gameObject)
 			.Where(g => g.active && (g.name.EndsWith("Text") || g.name == "mobile" || g.name == "trainingarrow" || g.name.Length == 1));
-		w.WriteLine("showing: " + string.Join(", ", tips.Select(g => g.name)));
+		w.WriteLine("showing: " + (tips.Any() ? string.Join(", ", tips.Select(g => g.name)) : "nothing"));
 		var ahead = OnTrack(g => !volumes.Contains(g.name) && Ahead(g) < 3000).Take(10);
 		w.WriteLine("ahead: " + string.Join(", ", ahead.Select(g => g.name + " " + (int)Ahead(g))));
 	}

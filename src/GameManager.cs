@@ -480,6 +480,7 @@ public class GameManager : MonoBehaviour
 		distance = 0;
 		juanzhou = 0;
 		coin = 0;
+		DoubleCoinDistance = 0;
 
 		if(CharacterManager.selectedcharacter == CharacterType.none)
 		{

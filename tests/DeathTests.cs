@@ -130,6 +130,8 @@ public class DeathTests
 		host.Do("click Play");
 		host.Do("wait 0.1");
 		host.Do("touch gold");
+		Play.Place(map._this.proparr[1], 100);
+		host.Do("touch doublecoin");
 		host.Do("touch zhangai");
 		host.Do("wait 1.1");
 		GameManager.gamestarttime = Time.time - 3725;
@@ -149,6 +151,6 @@ public class DeathTests
 		host.Do("click StatsBack");
 		host.Do("click Play");
 		host.Do("wait 0.1");
-		Assert.True(GameManager.ingame && GameManager.score < 5);
+		Assert.True(GameManager.ingame && GameManager.distance < 5);
 	}
 }

@@ -20,19 +20,19 @@ public class MenuTests
 	[Fact]
 	public void DojoBuysAndSelectsACharacterForTheNextRun()
 	{
-		var host = Play.Start(("allcoin", 1000));
+		var host = Play.Start(("allcoin", 30));
 		host.Do("click Dojo");
 		Assert.False(Game_UI._this.UIPlayers[0].active);
 		Assert.True(Play.Find("selectpanel_clip").active);
-		Assert.Equal("1000", Play.Find("label_coin").GetComponent<UILabel>().text);
+		Assert.Equal("30", Play.Find("label_coin").GetComponent<UILabel>().text);
 		Assert.True(Play.Find("Select1").active && Play.Find("selected1").active);
 		Assert.Null(Play.Find("Select2"));
 
 		host.Do("click Buy6");
-		Assert.Equal(1000, GameManager.allcoin);
+		Assert.Equal(30, GameManager.allcoin);
 		Assert.Equal(CharacterType.none, CharacterManager.characterowned[5]);
 		host.Do("click Buy2");
-		Assert.Equal(500, GameManager.allcoin);
+		Assert.Equal(25, GameManager.allcoin);
 		Assert.Equal(CharacterType.boy12, CharacterManager.characterowned[1]);
 		host.Do("click Select2");
 		host.Do("wait 0.1");
@@ -51,7 +51,7 @@ public class MenuTests
 	[Fact]
 	public void ExitSavesEverythingAndTheNextStartRestoresIt()
 	{
-		var host = Play.Start(("passed", 1), ("allcoin", 1800), ("maxscore", 5000), ("maxcoin", 40), ("maxdistance", 4900),
+		var host = Play.Start(("passed", 1), ("allcoin", 25), ("maxscore", 5000), ("maxcoin", 40), ("maxdistance", 4900),
 			("attractcoinrate", 2), ("doublecoinrate", 3), ("invisiblerate", 4), ("headstartnum", 2));
 		host.Do("click Dojo");
 		host.Do("wait 1");
@@ -74,7 +74,7 @@ public class MenuTests
 		Assert.True(Game_UI._this.UIPlayers[2].active);
 		Assert.Equal(CharacterType.boy21, CharacterManager.selectedcharacter);
 		Assert.Equal(CharacterType.boy21, CharacterManager.characterowned[2]);
-		Assert.Equal(800, GameManager.allcoin);
+		Assert.Equal(15, GameManager.allcoin);
 		Assert.Equal((5000, 40, 4900), (GameManager.maxscore, GameManager.maxcoin, GameManager.maxdistance));
 		Assert.Equal((2, 3, 4), (ShopPanel.attractcoinrate, ShopPanel.doublecoinrate, ShopPanel.invisibleandspeedrate));
 		Assert.Equal(2, GameManager.headstartnum);

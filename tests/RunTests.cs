@@ -109,7 +109,7 @@ public class PropTests
 		var host = Play.Start();
 		host.Do("click Play");
 		Transform set = null;
-		Play.Until(host, () => (set = map._this.zhulinobj.Select(s => s.GetComponentInChildren<zhulintrigger>().zhujian).FirstOrDefault(z => z != null)) != null, 10);
+		Play.Until(host, () => (set = map._this.zhulinobj.Select(s => s.GetComponentInChildren<zhulintrigger>().zhujian).FirstOrDefault(z => z != null)) != null, 40);
 		var music = GameObject.FindWithTag("zhujianmusic").audio;
 		Assert.All(set.Cast<Transform>(), t => Assert.False(t.gameObject.active || t.renderer.enabled));
 		host.Do("wait 5.4");
