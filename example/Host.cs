@@ -58,6 +58,17 @@ public class Host
 		return g;
 	}
 
+	// A child of parent for each named field of the script, holding a component of the field's type.
+	static void Fields(Component script, GameObject parent, params string[] names)
+	{
+		foreach (var name in names)
+		{
+			var field = script.GetType().GetField(name);
+			var g = Make(name, parent);
+			field.SetValue(script, field.FieldType == typeof(GameObject) ? g : g.AddComponent(field.FieldType));
+		}
+	}
+
 	GameObject Button(string name, GameObject parent, Action press)
 	{
 		var b = Make(name, parent, null, typeof(UIButton), typeof(Collider));
@@ -137,13 +148,7 @@ public class Host
 		}
 
 		statsPanel = Panel("StatsPanel", typeof(StatsPanel), typeof(TweenPosition), typeof(EventReceiver));
-		var st = statsPanel.GetComponent<StatsPanel>();
-		st.highscore = Add<UILabel>("highscore", statsPanel);
-		st.longestrun = Add<UILabel>("longestrun", statsPanel);
-		st.mostcoins = Add<UILabel>("mostcoins", statsPanel);
-		st.lasthighscore = Add<UILabel>("lasthighscore", statsPanel);
-		st.lastlongestrun = Add<UILabel>("lastlongestrun", statsPanel);
-		st.lastmostcoins = Add<UILabel>("lastmostcoins", statsPanel);
+		Fields(statsPanel.GetComponent<StatsPanel>(), statsPanel, "highscore", "longestrun", "mostcoins", "lasthighscore", "lastlongestrun", "lastmostcoins");
 		var stt = statsPanel.GetComponent<TweenPosition>();
 		stt.from = new Vector3(480, 0, 0);
 		stt.duration = 0.5f;
@@ -162,48 +167,25 @@ public class Host
 
 		gamePanel = sp.gamepanel = Panel("GamePanel", typeof(GamePanel));
 		var gp = gamePanel.GetComponent<GamePanel>();
-		gp.label_coin = Add<UILabel>("label_coin", gamePanel);
-		gp.label_juanzhou = Add<UILabel>("label_juanzhou", gamePanel);
-		gp.label_score = Add<UILabel>("label_score", gamePanel);
-		gp.label_lap = Add<UILabel>("label_lap", gamePanel);
-		gp.filled_energy = Add<UIFilledSprite>("energybar", gamePanel);
+		Fields(gp, gamePanel, "label_coin", "label_juanzhou", "label_score", "label_lap", "filled_energy", "jzstatswindow", "newlapwindow",
+			"life1", "life2", "life3", "mobile", "trainingarrow", "HideText", "AutoCoinText", "InvisibleAndSpeedText", "DoubleCoinText", "ReviveText", "HeadStartText");
+		Fields(gp, gp.jzstatswindow, "label_statscoin", "label_statsjuanzhou");
 		var energy = Button("Energy", gamePanel, "OnEnergyClick");
 		energy.AddComponent<TweenScale>().enabled = false;
 		gp.button_energy = energy.GetComponent<UIButton>();
-		gp.jzstatswindow = Make("jzstatswindow", gamePanel);
-		gp.label_statscoin = Add<UILabel>("label_statscoin", gp.jzstatswindow);
-		gp.label_statsjuanzhou = Add<UILabel>("label_statsjuanzhou", gp.jzstatswindow);
-		gp.newlapwindow = Make("newlapwindow", gamePanel);
 		gp.buttons = new[] { Button("Pause", gamePanel, "OnPauseClick"), Button("Revive", gamePanel, "OnReviveClick") };
 		gp.label_revivenum = Add<UILabel>("label_revivenum", gp.buttons[1]);
 		gp.button_headstart = Button("HeadStart", gamePanel, "OnHeadStartClick");
 		gp.label_headstart = Add<UILabel>("label_headstart", gp.button_headstart);
 		gp.ready321 = new[] { Make("1", gamePanel), Make("2", gamePanel), Make("3", gamePanel) };
-		gp.life1 = Make("life1", gamePanel);
-		gp.life2 = Make("life2", gamePanel);
-		gp.life3 = Make("life3", gamePanel);
 		gp.smokeEmitter = gm.smokeEmitter = Make("smoke", gamePanel, null, typeof(ParticleSystem));
-		gp.mobile = Make("mobile", gamePanel);
-		gp.trainingarrow = Make("trainingarrow", gamePanel);
-		gp.HideText = Make("HideText", gamePanel);
-		gp.AutoCoinText = Make("AutoCoinText", gamePanel);
-		gp.InvisibleAndSpeedText = Make("InvisibleAndSpeedText", gamePanel);
-		gp.DoubleCoinText = Make("DoubleCoinText", gamePanel);
-		gp.ReviveText = Make("ReviveText", gamePanel);
-		gp.HeadStartText = Make("HeadStartText", gamePanel);
 		gp.pausepanel = Panel("PausePanel");
 		Button("Resume", gp.pausepanel, () => gamePanel.SendMessage("OnResumeClick"));
 
 		var over = Panel("GameOverPanel", typeof(GameOverPanel));
 		var op = over.GetComponent<GameOverPanel>();
 		op.StartPanel = startPanel;
-		op.yourscore = Add<UILabel>("yourscore", over);
-		op.highscore = Add<UILabel>("highscore", over);
-		op.label_hour = Add<UILabel>("label_hour", over);
-		op.label_minute = Add<UILabel>("label_minute", over);
-		op.label_second = Add<UILabel>("label_second", over);
-		op.distance = Add<UILabel>("distance", over);
-		op.coin = Add<UILabel>("coin", over);
+		Fields(op, over, "yourscore", "highscore", "label_hour", "label_minute", "label_second", "distance", "coin");
 		Button("Home", over, () =>
 		{
 			over.SetActiveRecursively(false);
