@@ -94,9 +94,11 @@ public class DeathTests
 		Play.Until(host, () => UserController._this.speed == 400, 7.5f);
 		Assert.True(GameObject.FindWithTag("kengfloor").collider.isTrigger);
 
-		host = Play.Start(("passed", 1));
+		host = Play.Start(("passed", 1), ("headstartnum", 0));
 		host.Do("click Play");
 		host.Do("wait 2.9");
+		host.Do("click HeadStart");
+		Assert.Equal(400, UserController._this.speed);
 		Assert.NotNull(Play.Find("HeadStart"));
 		host.Do("wait 0.2");
 		Assert.Null(Play.Find("HeadStart"));

@@ -52,7 +52,7 @@ public class MenuTests
 	public void ExitSavesEverythingAndTheNextStartRestoresIt()
 	{
 		var host = Play.Start(("passed", 1), ("allcoin", 25), ("maxscore", 5000), ("maxcoin", 40), ("maxdistance", 4900),
-			("attractcoinrate", 2), ("doublecoinrate", 3), ("invisiblerate", 4), ("headstartnum", 2));
+			("attractcoinrate", 2), ("doublecoinrate", 3), ("invisiblerate", 4), ("headstartnum", 2), ("revivenum", 3), ("revivetimes", 1));
 		host.Do("click Dojo");
 		host.Do("wait 1");
 		host.Do("click Buy3");
@@ -77,7 +77,7 @@ public class MenuTests
 		Assert.Equal(15, GameManager.allcoin);
 		Assert.Equal((5000, 40, 4900), (GameManager.maxscore, GameManager.maxcoin, GameManager.maxdistance));
 		Assert.Equal((2, 3, 4), (ShopPanel.attractcoinrate, ShopPanel.doublecoinrate, ShopPanel.invisibleandspeedrate));
-		Assert.Equal(2, GameManager.headstartnum);
+		Assert.Equal((2, 3, 1), (GameManager.headstartnum, GameManager.revivenum, GameManager.revivetimes));
 
 		// A weaker run in this launch leaves the saved bests as they were.
 		host = Play.Start(File.ReadAllLines(path).Select(l => (l.Split('=')[0], int.Parse(l.Split('=')[1]))).ToArray());

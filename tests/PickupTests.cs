@@ -76,13 +76,15 @@ public class PickupTests
 		host.Do("wait 1");
 		Play.Place(map._this.proparr[2], 100);
 		host.Do("touch invisibleandspeed");
+		float restart = Time.time;
 		Assert.Equal(600, UserController._this.speed);
 		Play.Place(map._this.bambooarr[2], 300);
 		Assert.DoesNotContain("solid", host.Do("touch zhangai"));
 		Assert.Equal(AnimState.run, GameManager.animstate);
 		Play.Until(host, () => GameManager.iswarning, 3.5f);
-		Assert.True(GameManager.invisibleandspeedstarttime < Time.time - 3);
+		Assert.InRange(Time.time - restart, 3f, 3.3f);
 		Play.Until(host, () => UserController._this.speed == 400, 2);
+		Assert.InRange(Time.time - restart, 5f, 5.2f);
 		Assert.False(GameObject.FindWithTag("zhangai").collider.isTrigger);
 	}
 
