@@ -11,7 +11,7 @@ public class MenuTests
 		Play.Start(("selectedcharacterindex", 4), ("characterowned1", 1), ("characterowned4", 4));
 		var shown = Game_UI._this.UIPlayers.Where(u => u.active).ToArray();
 		Assert.Equal(new[] { Game_UI._this.UIPlayers[4] }, shown);
-		Assert.True(shown[0].animation.IsPlaying("UIIdle"));
+		Assert.Equal("UIIdle", shown[0].animation.playing);
 		Assert.Equal(CharacterType.girl1, CharacterManager.selectedcharacter);
 		Assert.Equal(new[] { CharacterType.none, CharacterType.boy12, CharacterType.none, CharacterType.none, CharacterType.girl1, CharacterType.none },
 			CharacterManager.characterowned);
@@ -111,12 +111,12 @@ public class UITests
 
 		host.Do("click Stats");
 		host.Do("wait 0.6");
-		Assert.True(uiplayer.animation.IsPlaying("UIJump"));
+		Assert.Equal("UIJump", uiplayer.animation.playing);
 		host.Do("wait 1");
-		Assert.True(uiplayer.animation.IsPlaying("UIIdle"));
+		Assert.Equal("UIIdle", uiplayer.animation.playing);
 		host.Do("click StatsBack");
 		host.Do("tap");
-		Assert.True(uiplayer.animation.IsPlaying("UIJump"));
+		Assert.Equal("UIJump", uiplayer.animation.playing);
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ public class RunTests
 			host.Do("wait 5");
 			var model = CharacterManager._this.playerarr[index];
 			Assert.Equal(new[] { model }, CharacterManager._this.playerarr.Where(p => p.active));
-			Assert.True(model.animation.IsPlaying("Run"));
+			Assert.Equal("Run", model.animation.playing);
 			Assert.Equal(index == 4 ? 1.5f : 2f, model.animation["Run"].speed);
 			Assert.Equal(lives, GameManager.life);
 			Assert.Contains("lives " + lives, host.Do("state"));
@@ -117,11 +117,11 @@ public class PropTests
 		host.Do("wait 0.2");
 		Assert.True(music.isPlaying);
 		Assert.All(set.Cast<Transform>(), t => Assert.True(t.gameObject.active));
-		Assert.False(set.animation.IsPlaying("fall"));
+		Assert.NotEqual("fall", set.animation.playing);
 		Play.Until(host, () => set.position.z - UserController._this.transform.position.z < 1.9 * 400, 30);
 		host.Do("wait 0.04");
 		Assert.All(set.Cast<Transform>(), t => Assert.True(t.renderer.enabled));
-		Assert.True(set.animation.IsPlaying("fall"));
+		Assert.Equal("fall", set.animation.playing);
 
 		Play.Until(host, () => Engine.objects.Count(g => g.active && g.name == "muchui") >= 2, 60);
 		var times = Engine.objects.Where(g => g.active && g.name == "muchui").Select(g => g.animation["muchui_xuanzhuan"].time).ToArray();
