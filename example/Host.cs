@@ -209,7 +209,7 @@ public class Host
 		Make("UIEvent", null, null, typeof(UIEvent));
 
 		player = At(Make("Player", null, "Player", typeof(CharacterController), typeof(UserController)), 0, -90, -145);
-		Box(player, 2, 2, 2, true);
+		Box(player, 2, 2, 40, true);
 		var uc = player.GetComponent<UserController>();
 		uc.speed = 400;
 		uc.turnspeed = 5;
@@ -279,7 +279,7 @@ public class Host
 	static GameObject Coin(GameObject parent, float z)
 	{
 		var coin = Make("coin", parent);
-		Box(Make("gold", coin, null, typeof(Gold), typeof(Animation)), 1, 1, 1);
+		Box(Make("gold", coin, null, typeof(Gold), typeof(Animation)), 1, 1, 30);
 		return At(coin, 0, 0, z);
 	}
 
@@ -382,8 +382,12 @@ public class Host
 				Engine.Frame();
 				break;
 			case "gui":
-				GUI.pressed = arg;
-				Engine.Frame();
+				if (!GUI.labels.Contains(arg)) w.WriteLine("no gui button " + arg + " (" + string.Join(", ", GUI.labels) + ")");
+				else
+				{
+					GUI.pressed = arg;
+					Engine.Frame();
+				}
 				break;
 			case "seed":
 				if (isNumber) UnityEngine.Random.seed = (int)number;
@@ -439,10 +443,31 @@ public class Host
 		return Engine.objects.Where(g => g.active && g.collider != null && !scene.Contains(g) && which(g) && Ahead(g) > -1).OrderBy(Ahead);
 	}
 
+	static string Tint(GameObject g)
+	{
+		var c = g.renderer.material.GetColor("_TintColor");
+		return string.Format(CultureInfo.InvariantCulture, "({0} {1} {2})", c.r, c.g, c.b);
+	}
+
+	// The labels (with their text), buttons and marks that show under t, in the scene's order.
+	static IEnumerable<string> Showing(Transform t)
+	{
+		foreach (Transform c in t)
+		{
+			var g = c.gameObject;
+			if (!g.active || (g.collider != null && !g.collider.enabled)) continue;
+			var label = g.GetComponent<UILabel>();
+			if (label != null) yield return g.name + " " + label.text;
+			else if (!c.Cast<Transform>().Any()) yield return g.name;
+			foreach (var inner in Showing(c)) yield return inner;
+		}
+	}
+
 	void State(TextWriter w)
 	{
 		var gp = gamePanel.GetComponent<GamePanel>();
 		w.WriteLine("panels: " + string.Join(", ", panels.Where(p => p.active).Select(p => p.name)));
+		foreach (var p in panels.Where(p => p.active && p != gamePanel)) w.WriteLine(p.name + ": " + string.Join(", ", Showing(p.transform)));
 		if (!GameManager.ingame)
 		{
 			var shown = Game_UI._this.UIPlayers.FirstOrDefault(u => u.active);
@@ -458,6 +483,22 @@ public class Host
 		var tips = gamePanel.transform.Cast<Transform>().Select(t => t.gameObject)
 			.Where(g => g.active && (g.name.EndsWith("Text") || g.name == "mobile" || g.name == "trainingarrow" || g.name.Length == 1));
 		w.WriteLine("showing: " + (tips.Any() ? string.Join(", ", tips.Select(g => g.name)) : "nothing"));
+		var fx = new List<string>();
+		foreach (var g in Engine.objects.Where(g => g.active))
+		{
+			var particles = g.GetComponent<ParticleSystem>();
+			var emitter = g.GetComponent<ParticleEmitter>();
+			var skin = g.GetComponent<SkinnedMeshRenderer>();
+			var tween = g.GetComponent<TweenScale>();
+			if (particles != null && particles.isPlaying) fx.Add(g.name + (g == GameManager._this.MagnetEffect ? " " + Tint(g) : ""));
+			if (g.GetComponent<explosion>() != null || (emitter != null && emitter.emit)) fx.Add(g.name);
+			if (skin != null && skin.material != null && skin.material != GameManager._this.visiblematerial) fx.Add(g.name + " " + skin.material.name);
+			if (g.name == "jian" && g.renderer.enabled && Ahead(g) > 0) fx.Add(g.name);
+			if (tween != null && tween.enabled) fx.Add(g.name);
+			if ((g == gp.jzstatswindow || g == gp.newlapwindow) && g.transform.localPosition.y < 0)
+				fx.Add(g.name + (g.transform.Cast<Transform>().Any() ? " (" + string.Join(", ", Showing(g.transform)) + ")" : ""));
+		}
+		w.WriteLine("effects: " + (fx.Any() ? string.Join(", ", fx) : "nothing"));
 		var ahead = OnTrack(g => !volumes.Contains(g.name) && Ahead(g) < 3000).Take(10);
 		w.WriteLine("ahead: " + string.Join(", ", ahead.Select(g => g.name + " " + (int)Ahead(g))));
 	}

@@ -43,12 +43,19 @@ public class PickupTests
 		Play.Place(map._this.proparr[0], 200);
 		host.Do("touch attractcoin");
 		Assert.True(GamePanel._this.AutoCoinText.active);
-		var coin = Play.Place(map._this.roofgold, 250).transform.FindChild("coin");
+		var row = Play.Place(map._this.roofgold, 250);
+		row.transform.position += new Vector3(60, 0, 0);
 		host.Do("wait 0.1");
 		Assert.True(effect.enableEmission);
-		Assert.True(coin == null || coin.position.z - Player.z < 100);
-
 		host.Do("wait 1");
+		Assert.Equal((3, 3, 0), (GameManager.coin, GameManager.allcoin, row.transform.Cast<Transform>().Count()));
+		Play.Place(map._this.proparr[2], 100);
+		host.Do("touch invisibleandspeed");
+		Assert.Equal(600, UserController._this.speed);
+		row = Play.Place(map._this.roofgold, 250);
+		host.Do("wait 1");
+		Assert.Equal((6, 0), (GameManager.coin, row.transform.Cast<Transform>().Count()));
+
 		Play.Place(map._this.proparr[1], 100);
 		host.Do("touch doublecoin");
 		Play.Until(host, () => !GameManager.isattractcoin, 5);
