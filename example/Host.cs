@@ -209,7 +209,7 @@ public class Host
 		Make("UIEvent", null, null, typeof(UIEvent));
 
 		player = At(Make("Player", null, "Player", typeof(CharacterController), typeof(UserController)), 0, -90, -145);
-		Box(player, 2, 2, 40, true);
+		Box(player, 2, 2, 2, true);
 		var uc = player.GetComponent<UserController>();
 		uc.speed = 400;
 		uc.turnspeed = 5;
@@ -279,7 +279,7 @@ public class Host
 	static GameObject Coin(GameObject parent, float z)
 	{
 		var coin = Make("coin", parent);
-		Box(Make("gold", coin, null, typeof(Gold), typeof(Animation)), 1, 1, 30);
+		Box(Make("gold", coin, null, typeof(Gold), typeof(Animation)), 1, 1, 64);
 		return At(coin, 0, 0, z);
 	}
 

@@ -95,7 +95,6 @@ public class RunTests
 			GameManager.isinvisibleandspeed = boost;
 			GameManager.invisibleandspeedstarttime = Time.time;
 			host.Do("touch door");
-			host.Do("wait 0.2");
 			Assert.Equal(after, UserController._this.speed);
 			Assert.Equal(section == 4 ? lap + 1 : lap, GameManager.lap);
 		}
