@@ -443,12 +443,6 @@ public class Host
 		return Engine.objects.Where(g => g.active && g.collider != null && !scene.Contains(g) && which(g) && Ahead(g) > -1).OrderBy(Ahead);
 	}
 
-	static string Tint(GameObject g)
-	{
-		var c = g.renderer.material.GetColor("_TintColor");
-		return string.Format(CultureInfo.InvariantCulture, "({0} {1} {2})", c.r, c.g, c.b);
-	}
-
 	// The labels (with their text), buttons and marks that show under t, in the scene's order.
 	static IEnumerable<string> Showing(Transform t)
 	{
@@ -484,13 +478,15 @@ public class Host
 			.Where(g => g.active && (g.name.EndsWith("Text") || g.name == "mobile" || g.name == "trainingarrow" || g.name.Length == 1));
 		w.WriteLine("showing: " + (tips.Any() ? string.Join(", ", tips.Select(g => g.name)) : "nothing"));
 		var fx = new List<string>();
+		var magnet = GameManager._this.MagnetEffect;
+		var tint = magnet.renderer.material.GetColor("_TintColor");
 		foreach (var g in Engine.objects.Where(g => g.active))
 		{
 			var particles = g.GetComponent<ParticleSystem>();
 			var emitter = g.GetComponent<ParticleEmitter>();
 			var skin = g.GetComponent<SkinnedMeshRenderer>();
 			var tween = g.GetComponent<TweenScale>();
-			if (particles != null && particles.isPlaying) fx.Add(g.name + (g == GameManager._this.MagnetEffect ? " " + Tint(g) : ""));
+			if (particles != null && particles.isPlaying) fx.Add(g.name + (g == magnet ? string.Format(CultureInfo.InvariantCulture, " ({0} {1} {2})", tint.r, tint.g, tint.b) : ""));
 			if (g.GetComponent<explosion>() != null || (emitter != null && emitter.emit)) fx.Add(g.name);
 			if (skin != null && skin.material != null && skin.material != GameManager._this.visiblematerial) fx.Add(g.name + " " + skin.material.name);
 			if (g.name == "jian" && g.renderer.enabled && Ahead(g) > 0) fx.Add(g.name);

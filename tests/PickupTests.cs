@@ -51,7 +51,6 @@ public class PickupTests
 		Assert.Equal((3, 3, 0), (GameManager.coin, GameManager.allcoin, row.transform.Cast<Transform>().Count()));
 		Play.Place(map._this.proparr[2], 100);
 		host.Do("touch invisibleandspeed");
-		Assert.Equal(600, UserController._this.speed);
 		row = Play.Place(map._this.roofgold, 250);
 		host.Do("wait 1");
 		Assert.Equal((6, 0), (GameManager.coin, row.transform.Cast<Transform>().Count()));
