@@ -167,9 +167,10 @@ public class GameManager : MonoBehaviour
 		
 		if (isdoublecoin)
 		{
-			// Accumulates the distance run while double coin is active; UpdateDistance adds it
-			// again, which counts that stretch twice.
-			DoubleCoinDistance = playertrans.position.z - doublecoinstartpos;
+			// Accumulates the distance run while double coin is active, over every pickup; UpdateDistance
+			// adds it again, which counts that stretch twice.
+			DoubleCoinDistance += playertrans.position.z - doublecoinstartpos;
+			doublecoinstartpos = playertrans.position.z;
 		}
 
 		if (isdoublecoin && (Time.time - doublecoinstarttime) > (ShopPanel.doublecoinrate + 5))

@@ -137,9 +137,9 @@ public class GamePanel : MonoBehaviour {
 	
 	void OnPauseClick(){
 		GameManager.ispaused=true;
-        UserController._this.anim.Stop();
-        // The Jump clip time is saved so resume can continue the animation from the same point.
+        // The Jump clip time is saved before Stop rewinds it, so resume can continue the animation from the same point.
         time=UserController._this.anim["Jump"].time ;
+        UserController._this.anim.Stop();
 		GameManager.pausedtime=Time.time;
 		pausepanel.SetActiveRecursively(true);
 		pausepanel.transform.localPosition=new Vector3(480,0,0);	

@@ -55,7 +55,9 @@ public class UserController : MonoBehaviour {
 				Jump();    
 		        break;
 		    case AnimState.cut: 
-		        anim.CrossFade("Cut" + Random.Range(1, 3).ToString()); 
+		        // One cut clip is picked as the cut begins and plays on while the state lasts.
+		        if(!anim.IsPlaying("Cut1") && !anim.IsPlaying("Cut2"))
+		            anim.CrossFade("Cut" + Random.Range(1, 3).ToString()); 
 		        break;
 		    case AnimState.die:
 		        // The death handling runs only once; Die resets i to 0 to arm it.
@@ -195,16 +197,16 @@ public class UserController : MonoBehaviour {
         if (hit.gameObject.name == "bucket") {
             ColliderHit = hit.gameObject;
             ColliderHit.transform.FindChild("explosion").GetComponentInChildren<ParticleEmitter>().emit = true;
-            StartCoroutine("DestroyBucket");
+            StartCoroutine("DestroyBucket", ColliderHit);
         }
 
     }
 
-    IEnumerator DestroyBucket()  
+    IEnumerator DestroyBucket(GameObject bucket)  
     {  
 
         yield return new WaitForSeconds(0.3f);//爆炸特效0.3秒时间完成之后销毁桶        
-        Destroy(ColliderHit);
+        Destroy(bucket);
 
     }  
 }

@@ -16,8 +16,8 @@ public class hangdaotrigger : MonoBehaviour {
 	//播放完航道过场特效后删除当前航道出发点地图并且重新生成地图删除之后调用过度方法
 	void LateUpdate()
 	{
-		// During a transition every lane piece refreshes, and the transition ends at the last
-		// piece.
+		// During a transition every lane piece refreshes, and the last piece ends the transition a
+		// frame later.
 		if(mapinstance.isguodu)
 		{
 			if(mapinstance.curmaptype == Maptype.hangdao)
@@ -27,7 +27,7 @@ public class hangdaotrigger : MonoBehaviour {
 				// Reference equality with the last pooled piece marks a full cycle.
 				if(Parent == mapinstance.hangdaoobj[mapinstance.hangdaoobj.Length - 1])
 				{
-					mapinstance.isguodu = false;
+					mapinstance.StartCoroutine("endrefresh");
 				}
 			}
 		}

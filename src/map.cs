@@ -111,6 +111,16 @@ public class map : MonoBehaviour {
     showscene();
   }
 
+  /// <summary>
+  /// Started by a zone's last trigger; clears the flags a frame later, once every section has
+  /// refreshed in its LateUpdate, whatever order the sections run in.
+  /// </summary>
+  IEnumerator endrefresh() {
+    yield return null;
+    isinit = false;
+    isguodu = false;
+  }
+
   void showscene() {
     // Runs every frame, but each show method acts only while mapcount is 0, so sections are laid
     // once per zone entry.
@@ -149,7 +159,7 @@ public class map : MonoBehaviour {
 
   /// <summary>
   /// Moves to the next zone and resets mapcount so the next Update lays that zone's pool. isguodu
-  /// stays set until the zone's last trigger clears it.
+  /// stays set until the zone's last trigger ends the refresh.
   /// </summary>
   public void guodu() {
     getcurmaptype();

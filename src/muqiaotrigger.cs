@@ -18,7 +18,8 @@ public class muqiaotrigger : MonoBehaviour {
 
   /// <summary>
   /// While a transition into the bridge zone is pending, every bridge trigger clears its spawns and
-  /// respawns once. The last section clears the flag, so the refresh happens a single time.
+  /// respawns once. The last section has the map clear the flag a frame later, so the refresh
+  /// happens a single time.
   /// </summary>
   void LateUpdate() {
     if (mapinstance.isguodu && mapinstance.curmaptype == Maptype.muqiao) {
@@ -29,7 +30,7 @@ public class muqiaotrigger : MonoBehaviour {
         showguangquan();
       }
       if (Parent == mapinstance.muqiaoobj[mapinstance.muqiaoobj.Length - 1]) {
-        mapinstance.isguodu = false;
+        mapinstance.StartCoroutine("endrefresh");
       }
     }
   }

@@ -50,7 +50,7 @@ public class select1 : MonoBehaviour {
 	{
 		// The price is read from the label text, so it must hold a plain integer; other text makes
 		// int.Parse throw.
-		if(GameManager.allcoin>=int.Parse(label_price.text))
+		if(CharacterManager.characterowned [0] != CharacterType.none && GameManager.allcoin>=int.Parse(label_price.text))
 		{
 			button_select.SetActiveRecursively(true);
 			GameManager.allcoin -= int.Parse(label_price.text);

@@ -47,7 +47,7 @@ void OnEnable()
 	void OnBuyClick()
 	{
 		// The price comes from the label text, which must parse as an integer.
-		if(GameManager.allcoin>=int.Parse(label_price.text))
+		if(CharacterManager.characterowned [1] != CharacterType.boy12 && GameManager.allcoin>=int.Parse(label_price.text))
 		{
 			button_select.SetActiveRecursively(true);
 			GameManager.allcoin -= int.Parse(label_price.text);

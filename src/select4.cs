@@ -46,7 +46,7 @@ public class select4 : MonoBehaviour {
 	void OnBuyClick()
 	{
 		// The price comes from the label text, which must parse as an integer.
-		if(GameManager.allcoin>=int.Parse(label_price.text))
+		if(CharacterManager.characterowned [3] != CharacterType.boy22 && GameManager.allcoin>=int.Parse(label_price.text))
 		{
 			button_select.SetActiveRecursively(true);
 			GameManager.allcoin -= int.Parse(label_price.text);

@@ -46,7 +46,7 @@ public class select5 : MonoBehaviour {
 	void OnBuyClick()
 	{
 		// The price comes from the label text, which must parse as an integer.
-		if(GameManager.allcoin>=int.Parse(label_price.text))
+		if(CharacterManager.characterowned [4] != CharacterType.girl1 && GameManager.allcoin>=int.Parse(label_price.text))
 		{
 			button_select.SetActiveRecursively(true);
 			GameManager.allcoin -= int.Parse(label_price.text);

@@ -22,7 +22,7 @@ public class shuimiantrigger : MonoBehaviour {
 
   /// <summary>
   /// On entering water from the tunnel, the trigger's board is removed and obstacles are respawned.
-  /// Section 0 gets the transition jump board, and the last section clears isguodu.
+  /// Section 0 gets the transition jump board, and the last section has the map clear isguodu.
   /// </summary>
   void LateUpdate() {
     if (mapinstance.isguodu && mapinstance.curmaptype == Maptype.shuimian) {
@@ -36,7 +36,7 @@ public class shuimiantrigger : MonoBehaviour {
       }
       showguodutiaoban();
       if (Parent == mapinstance.shuimianobj[mapinstance.shuimianobj.Length - 1]) {
-        mapinstance.isguodu = false;
+        mapinstance.StartCoroutine("endrefresh");
       }
     }
   }

@@ -40,8 +40,8 @@ public class zhulintrigger : MonoBehaviour
 	
 	/// <summary>
 	/// During init or a transition into the forest map, every segment clears and repopulates itself
-	/// once; the last segment in zhulinobj resets the flag, so the array order decides when the
-	/// pass ends.
+	/// once; the last segment in zhulinobj has the map reset the flag a frame later, after every
+	/// segment's pass.
 	/// </summary>
 	void LateUpdate(){
 		
@@ -56,7 +56,7 @@ public class zhulintrigger : MonoBehaviour
 			showguangquan();
 		}
 		if(Parent==mapinstance.zhulinobj[mapinstance.zhulinobj.Length-1]){
-				mapinstance.isinit=false;
+				mapinstance.StartCoroutine("endrefresh");
 		}
 		}
 		if(mapinstance.isguodu&&mapinstance.curmaptype==0){
@@ -70,7 +70,7 @@ public class zhulintrigger : MonoBehaviour
 				showguangquan();
 			}
 			if(Parent==mapinstance.zhulinobj[mapinstance.zhulinobj.Length-1]){
-				mapinstance.isguodu=false;
+				mapinstance.StartCoroutine("endrefresh");
 			}
 		}
 		

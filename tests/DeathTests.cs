@@ -116,7 +116,7 @@ public class DeathTests
 		host.Do("wait 3");
 		Assert.Equal(distance, GameManager.distance);
 		Assert.Equal(0, GamePanel._this.pausepanel.transform.localPosition.x);
-		UserController._this.anim["Jump"].time = 0;
+		Assert.Equal(0, UserController._this.anim["Jump"].time);
 		host.Do("click Resume");
 		Assert.Equal(0.4f, UserController._this.anim["Jump"].time);
 		Assert.False(GamePanel._this.pausepanel.active);

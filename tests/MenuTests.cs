@@ -34,6 +34,9 @@ public class MenuTests
 		host.Do("click Buy2");
 		Assert.Equal(25, GameManager.allcoin);
 		Assert.Equal(CharacterType.boy12, CharacterManager.characterowned[1]);
+		host.Do("click Buy2");
+		host.Do("click Buy1");
+		Assert.Equal(25, GameManager.allcoin);
 		host.Do("click Select2");
 		host.Do("wait 0.1");
 		Assert.Equal(CharacterType.boy12, CharacterManager.selectedcharacter);

@@ -25,12 +25,17 @@ public class RunTests
 		Assert.Equal("1", GamePanel._this.label_lap.text);
 	}
 
-	static int Spawned(string layout) { return Engine.objects.Count(g => g.active && g.name == layout); }
-
 	[Fact]
 	public void TheZonesFollowInALapWithTheirObstacles()
 	{
 		var host = Play.Start();
+		var pools = new[] { map._this.zhulinobj, map._this.muqiaoobj, map._this.hangdaoobj, map._this.shuimianobj };
+		// The engine runs sections in no set order: here each zone's last section runs first.
+		foreach (var last in pools.Select(p => p.Last().FindChild("trigger").gameObject))
+		{
+			Engine.objects.Remove(last);
+			Engine.objects.Insert(0, last);
+		}
 		host.Do("click Play");
 		host.Do("wait 0.1");
 		var forest = map._this.zhulinobj.Select(s => s.GetComponentInChildren<zhulintrigger>().bamboo != null);
@@ -38,18 +43,21 @@ public class RunTests
 		host.Do("wait 2");
 		Assert.Equal(8800, map._this.zhulinobj[0].position.z);
 
+		// On entering a zone every section but the first gets its obstacles (every lane piece in the tunnel).
 		var zones = new List<Maptype> { Maptype.zhulin };
-		var obstacles = new Dictionary<Maptype, int>();
+		var refreshed = new List<int>();
 		string[] layouts = { "zhudui", "muqiaozhangai", "hangdaozhangai", "shuimianzhangai" };
 		Play.Until(host, () =>
 		{
 			var zone = map._this.curmaptype;
-			if (zone != zones.Last()) zones.Add(zone);
-			obstacles[zone] = System.Math.Max(obstacles.GetValueOrDefault(zone), Spawned(layouts[(int)zone]));
+			if (zone == zones.Last()) return zones.Count == 5;
+			zones.Add(zone);
+			host.Do("wait 0.1");
+			refreshed.Add(pools[(int)zone].Count(s => s.Cast<Transform>().Any(c => c.gameObject.active && c.name == layouts[(int)zone])));
 			return zones.Count == 5;
 		});
 		Assert.Equal(new[] { Maptype.zhulin, Maptype.muqiao, Maptype.hangdao, Maptype.shuimian, Maptype.zhulin }, zones);
-		Assert.All(obstacles.Values, n => Assert.True(n > 0));
+		Assert.Equal(new[] { 3, 2, 6, 3 }, refreshed);
 	}
 
 	[Fact]
@@ -62,6 +70,11 @@ public class RunTests
 		Assert.StartsWith("Cut", UserController._this.anim.playing);
 		Assert.Equal(AnimState.run, GameManager.animstate);
 		Assert.Equal("1", GamePanel._this.label_juanzhou.text);
+		GameManager.animstate = AnimState.cut;
+		var clips = new HashSet<string>();
+		for (int i = 0; i < 10; i++) { host.Do("wait 0.034"); clips.Add(UserController._this.anim.playing); }
+		Assert.Single(clips);
+		GameManager.animstate = AnimState.run;
 		host.Do("wait 0.3");
 		Assert.True(GameObject.FindWithTag("cutmusic").audio.isPlaying);
 
