@@ -137,7 +137,8 @@ public class GamePanel : MonoBehaviour {
 	
 	void OnPauseClick(){
 		GameManager.ispaused=true;
-        // The Jump clip time is saved before Stop rewinds it, so resume can continue the animation from the same point.
+        // The Jump clip time is saved before Stop rewinds it, so resume can continue the animation
+        // from the same point.
         time=UserController._this.anim["Jump"].time ;
         UserController._this.anim.Stop();
 		GameManager.pausedtime=Time.time;
