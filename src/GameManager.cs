@@ -7,8 +7,8 @@ public enum AnimState{
 
 /// <summary>
 /// Central run state shared through statics; every timed power-up follows one pattern: a flag, a
-/// start time, a timeout check, and a one-shot counter (l, m, n, o, p, r, s) that runs the cleanup
-/// once after the flag drops.
+/// start time, a timeout check, and a one-shot counter (attractcoinended and the like) that runs
+/// the cleanup once after the flag drops.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
 	float DoubleCoinDistance;
 	
 	public static AnimState animstate;
-	public static int j=0;
+	public static int jumpstarted=0;
 	public GameObject MagnetEffect;
 	
 	private Color origincolor;
@@ -76,13 +76,13 @@ public class GameManager : MonoBehaviour
 	
 	public static int lap;
 
-	public static int l;
-	public static int m;
-	public static int n;
-	public static int o;
-	public static int p;
-	public static int r;
-	public static int s;
+	public static int attractcoinended;
+	public static int doublecoinended;
+	public static int invisibleandspeedended;
+	public static int savedended;
+	public static int headstartended;
+	public static int reviveended;
+	public static int energyended;
 
     // Use this for initialization
 	void Start ()
@@ -147,15 +147,15 @@ public class GameManager : MonoBehaviour
         if (isattractcoin && (Time.time - attractcoinstarttime) > (ShopPanel.attractcoinrate + 5))
 		{
 			isattractcoin = false;
-			l=0;
+			attractcoinended=0;
 		}
 		
 		// The effect is turned off only when neither coin power-up is running, so ending one keeps
 		// the other's effect. Resetting l to 0 re-arms this step.
-		if (!isattractcoin && !isdoublecoin && l == 0)
+		if (!isattractcoin && !isdoublecoin && attractcoinended == 0)
         {
             MagnetEffect.GetComponent<ParticleSystem>().enableEmission = false;
-            l++;
+            attractcoinended++;
         }
 		
 		
@@ -176,13 +176,13 @@ public class GameManager : MonoBehaviour
 		if (isdoublecoin && (Time.time - doublecoinstarttime) > (ShopPanel.doublecoinrate + 5))
 		{
 			isdoublecoin = false;
-			m=0;
+			doublecoinended=0;
 		}
 		
-		if (!isdoublecoin && !isattractcoin && m == 0)
+		if (!isdoublecoin && !isattractcoin && doublecoinended == 0)
         {
             MagnetEffect.GetComponent<ParticleSystem>().enableEmission = false;
-            m++;
+            doublecoinended++;
         }
 		
 		// While the warning coroutine has iswarning set, the player is drawn visible, so the look
@@ -199,14 +199,14 @@ public class GameManager : MonoBehaviour
 		{
 			isinvisibleandspeed = false;
 			iswarning = false;
-			n=0;
+			invisibleandspeedended=0;
 		}
 		
-		if (!isinvisibleandspeed && n == 0)
+		if (!isinvisibleandspeed && invisibleandspeedended == 0)
         {
         	Visible();
             Revertspeed();
-            n++;
+            invisibleandspeedended++;
         }
 		
 		// The warning starts 2 seconds before the timeout. It fires again each time iswarning
@@ -231,7 +231,7 @@ public class GameManager : MonoBehaviour
 		{
 			issaved = false;
 			iswarning = false;
-			o = 0;
+			savedended = 0;
 		}
 		
 		if(issaved && (Time.time - savedstarttime) > 1 && !iswarning)
@@ -240,13 +240,13 @@ public class GameManager : MonoBehaviour
 		}
 		
 		
-		if (!issaved && o == 0)
+		if (!issaved && savedended == 0)
         {
         	// A running invisibility power-up keeps the player invisible when the save ends.
         	if(!isinvisibleandspeed)
         	Visible();
 			HideKengFloor();
-            o++;
+            savedended++;
         }
 		
 		if (isheadstart)
@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour
 		{
 			isheadstart = false;
 			iswarning = false;
-			p=0;
+			headstartended=0;
 		}
 		
 		if(isheadstart && (Time.time - headstartstarttime) > 6 && !iswarning)
@@ -271,12 +271,12 @@ public class GameManager : MonoBehaviour
 		}
 		
 		
-		if (!isheadstart && p == 0)
+		if (!isheadstart && headstartended == 0)
         {
         	Visible();
 			HideKengFloor();
 			Revertspeed();
-            p++;
+            headstartended++;
         }
 		
 		if (isrevive)
@@ -291,12 +291,12 @@ public class GameManager : MonoBehaviour
 		if (isrevive && (Time.time - revivestarttime) > 15)
 		{
 			isrevive = false;
-			r = 0;
+			reviveended = 0;
 		}
 		
 		// When revive ends while the player is dead, the player is moved and the run resumes after
 		// a 1 second wait.
-		if (!isrevive && r == 0)
+		if (!isrevive && reviveended == 0)
         {
          	SkinnedMeshRenderer[] mesh = Player.GetComponentsInChildren<SkinnedMeshRenderer>();
             foreach (SkinnedMeshRenderer me in mesh)
@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour
             }
 			if(animstate == AnimState.die)
 			StartCoroutine("Revive");
-            r++;
+            reviveended++;
         }
 		
 		if (isenergy)
@@ -320,7 +320,7 @@ public class GameManager : MonoBehaviour
 		{
 			isenergy = false;
 			iswarning = false;
-			s = 0;
+			energyended = 0;
 		}
 		
 		if(isenergy && (Time.time - energystarttime) > 3 && !iswarning)
@@ -329,10 +329,10 @@ public class GameManager : MonoBehaviour
 		}
 		
 		
-		if (!isenergy && s == 0)
+		if (!isenergy && energyended == 0)
         {
         	Visible();
-            s++;
+            energyended++;
         }
 		
 		UpdateDistance();

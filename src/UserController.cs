@@ -15,7 +15,7 @@ public class UserController : MonoBehaviour {
 	
 	public static UserController _this;
 	
-	private int i;
+	private int diehandled;
 	
 	public GameObject bomb;
 	public GameObject ColliderHit;
@@ -45,12 +45,12 @@ public class UserController : MonoBehaviour {
 		        break;
 		    case AnimState.jump:  
 		        anim.CrossFade("Jump");
-				// GameManager.j is a one-shot flag: the jump speed is reset only at the start of a
-				// jump, and j must be cleared before the next jump.
-				if(GameManager.j == 0)
+				// GameManager.jumpstarted is a one-shot flag: the jump speed is reset only at the start
+				// of a jump, and jumpstarted must be cleared before the next jump.
+				if(GameManager.jumpstarted == 0)
 				{
 					jumpspeed = initspeed;
-					GameManager.j++;
+					GameManager.jumpstarted++;
 				}
 				Jump();    
 		        break;
@@ -60,27 +60,27 @@ public class UserController : MonoBehaviour {
 		            anim.CrossFade("Cut" + Random.Range(1, 3).ToString()); 
 		        break;
 		    case AnimState.die:
-		        // The death handling runs only once; Die resets i to 0 to arm it.
-		        if (i == 0)
+		        // The death handling runs only once; Die resets diehandled to 0 to arm it.
+		        if (diehandled == 0)
 		        {
 		            anim.CrossFade("Die");
-		            i++;
+		            diehandled++;
 					
 		            GameManager.isattractcoin = false;
-		            GameManager.l = 0;
+		            GameManager.attractcoinended = 0;
 					
 		            GameManager.isdoublecoin = false;
-		            GameManager.m = 0;
+		            GameManager.doublecoinended = 0;
 		            
 		            GameManager.isinvisibleandspeed = false;
-		            GameManager.n = 0;
+		            GameManager.invisibleandspeedended = 0;
 					
 					// A death while revive is active costs no life and triggers the revive move in
 					// GameManager.
 					if(GameManager.isrevive)
 					{
 						GameManager.isrevive = false;
-						GameManager.r = 0;
+						GameManager.reviveended = 0;
 					}
 					else if(GameManager.life == 0)
 					{
@@ -88,7 +88,7 @@ public class UserController : MonoBehaviour {
 					}
 					else
 					{
-						GameManager.r = 0;
+						GameManager.reviveended = 0;
 					}
 		        }
 		        break;
@@ -127,7 +127,7 @@ public class UserController : MonoBehaviour {
 	{
 		GameManager.animstate = AnimState.die;
 		
-		i = 0;
+		diehandled = 0;
 		// Lives drop only when not reviving and only after the passed flag is set.
 		if(!GameManager.isrevive)
 		{

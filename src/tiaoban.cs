@@ -19,7 +19,7 @@ public class tiaoban : MonoBehaviour {
 			jumpmusic.Play();
 				GameManager.animstate=AnimState.jump;
 				// Take-off sets the jump state, which lets scrolls and doors be cut mid-air.
-				GameManager.j=0;//当玩家位置触碰到跳板的时候，表示玩家开始“跳跃”
+				GameManager.jumpstarted=0;//当玩家位置触碰到跳板的时候，表示玩家开始“跳跃”
 			}
 	}
 }
