@@ -25,7 +25,7 @@ public class zhulintrigger : MonoBehaviour
 	/// Shared by every segment: rolled once per loop on the first segment, it picks which segment
 	/// index gets a prop.
 	/// </summary>
-	public static int i;
+	public static int propindex;
 	
 	void Start()
 	{
@@ -59,7 +59,7 @@ public class zhulintrigger : MonoBehaviour
 				mapinstance.StartCoroutine("endrefresh");
 		}
 		}
-		if(mapinstance.isguodu&&mapinstance.curmaptype==0){
+		if(mapinstance.isguodu&&mapinstance.curmaptype==Maptype.zhulin){
 			destroyobj();
 		
 			
@@ -80,13 +80,13 @@ public class zhulintrigger : MonoBehaviour
 	void OnTriggerEnter(Collider other){
 		if(other.tag=="Player"){
 			
-			// Segments are recycled only while the forest map type (0) is active.
-			if(mapinstance.curmaptype!=0) return;
+			// Segments are recycled only while the forest map type is active.
+			if(mapinstance.curmaptype!=Maptype.zhulin) return;
 			
 			// Re-rolled as the player enters the first segment, so each loop places props on a
 			// different segment.
 			if(Parent==mapinstance.zhulinobj[0]){
-				i=Random.Range(0,4);
+				propindex=Random.Range(0,4);
 				
 			}
 			// Old spawns are destroyed before the segment is moved so nothing from the last pass
@@ -302,7 +302,7 @@ public class zhulintrigger : MonoBehaviour
 	
 	private void showprop(Vector3 propPos){
 		
-		if(Parent==mapinstance.zhulinobj[i]){
+		if(Parent==mapinstance.zhulinobj[propindex]){
 			
 				prop=Instantiate(mapinstance.proparr[Random.Range(0,3)]) as Transform;
 			prop.parent=Parent;
