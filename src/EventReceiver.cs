@@ -6,7 +6,7 @@ public class EventReceiver : MonoBehaviour {
 	/// Looks up the TweenPosition every frame and rebinds its event receiver whenever it is null.
 	/// </summary>
 	void Update () {
-		tp = (TweenPosition) gameObject.GetComponent<TweenPosition>();
+		tp = gameObject.GetComponent<TweenPosition>();
 		if(tp.eventReceiver==null){
 			tp.eventReceiver = GameObject.FindWithTag("uiplayer");
 		}

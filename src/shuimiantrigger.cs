@@ -225,7 +225,7 @@ public class shuimiantrigger : MonoBehaviour {
     if (mapinstance.mapcount < mapinstance.shuimianmax) {
       if (Parent == mapinstance.shuimianobj[1] || Parent == mapinstance.shuimianobj[3]) {
         // Roof sections 1 and 3 get either a ring or a jump scroll, with even odds.
-        int index = (int)Random.Range(0, 2);
+        int index = Random.Range(0, 2);
         if (index == 0) {
           guangquan = Instantiate(mapinstance.guangquan) as Transform;
           guangquan.parent = Parent;
