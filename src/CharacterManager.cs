@@ -70,7 +70,7 @@ public class CharacterManager : MonoBehaviour {
 	/// <summary>
 	/// Uses the same mapping as ShowSelectCharacter; any other value falls back to 5.
 	/// </summary>
-	public int SetCharacterIndex()
+	public int GetCharacterIndex()
 	{
 		if(selectedcharacter==CharacterType.none){
 			return 0;

@@ -25,7 +25,7 @@ public class ExitPanel : MonoBehaviour {
 		PlayerPrefs.SetInt("doublecoinrate",ShopPanel.doublecoinrate);
 		PlayerPrefs.SetInt("headstartnum",GameManager.headstartnum);
 		PlayerPrefs.SetInt("revivenum",GameManager.revivenum);
-		PlayerPrefs.SetInt("selectedcharacterindex",CharacterManager._this.SetCharacterIndex());
+		PlayerPrefs.SetInt("selectedcharacterindex",CharacterManager._this.GetCharacterIndex());
 		for(int i=0;i<CharacterManager.characterowned.Length;i++){
 			PlayerPrefs.SetInt("characterowned"+i,(int)CharacterManager.characterowned[i]);
 		}

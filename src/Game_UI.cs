@@ -9,9 +9,9 @@ public class Game_UI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The inverse of CharacterManager.SetCharacterIndex; any other value falls back to girl2.
+	/// The inverse of CharacterManager.GetCharacterIndex; any other value falls back to girl2.
 	/// </summary>
-	public CharacterType GetCharacterIndex(int index)
+	public CharacterType GetCharacterType(int index)
 	{
 		if(index==0){
 			return CharacterType.none;

@@ -28,14 +28,14 @@ public class StartPanel : MonoBehaviour {
 		
 		CharacterManager.uiplayer.SetActiveRecursively(true);
 		
-		CharacterManager.selectedcharacter = Game_UI._this.GetCharacterIndex(PlayerPrefs.GetInt("selectedcharacterindex"));
+		CharacterManager.selectedcharacter = Game_UI._this.GetCharacterType(PlayerPrefs.GetInt("selectedcharacterindex"));
 		
 		// Slot i of characterowned holds the type mapped from key "characterowned" + i, so the
 		// select scripts can test slot 0 to 5.
 		for(int i = 0 ;i<CharacterManager.characterowned.Length;i++)
 		{
 			
-			CharacterManager.characterowned[i] =(Game_UI._this.GetCharacterIndex ( PlayerPrefs.GetInt("characterowned" + i) ));
+			CharacterManager.characterowned[i] =(Game_UI._this.GetCharacterType ( PlayerPrefs.GetInt("characterowned" + i) ));
 			
 		}
 	}
