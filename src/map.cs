@@ -145,7 +145,7 @@ public class map : MonoBehaviour {
   /// <summary>
   /// Cycles forest, bridge, tunnel, water and back to forest. Any other value stays unchanged.
   /// </summary>
-  public void getcurmaptype() {
+  public void nextmaptype() {
     if (curmaptype == Maptype.zhulin) {
       curmaptype = Maptype.muqiao;
     }else if (curmaptype == Maptype.muqiao) {
@@ -162,7 +162,7 @@ public class map : MonoBehaviour {
   /// stays set until the zone's last trigger ends the refresh.
   /// </summary>
   public void guodu() {
-    getcurmaptype();
+    nextmaptype();
     mapcount = 0;
     isguodu = true;
   }
