@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviour
 		}
 		
 		// The effect is turned off only when neither coin power-up is running, so ending one keeps
-		// the other's effect. Resetting l to 0 re-arms this step.
+		// the other's effect. Resetting attractcoinended to 0 re-arms this step.
 		if (!isattractcoin && !isdoublecoin && attractcoinended == 0)
         {
             MagnetEffect.GetComponent<ParticleSystem>().enableEmission = false;
@@ -167,8 +167,8 @@ public class GameManager : MonoBehaviour
 		
 		if (isdoublecoin)
 		{
-			// Accumulates the distance run while double coin is active, over every pickup; UpdateDistance
-			// adds it again, which counts that stretch twice.
+			// Accumulates the distance run while double coin is active, over every pickup;
+			// UpdateDistance adds it again, which counts that stretch twice.
 			DoubleCoinDistance += playertrans.position.z - doublecoinstartpos;
 			doublecoinstartpos = playertrans.position.z;
 		}
